@@ -119,6 +119,7 @@ public class CameraController : MonoBehaviour
 
     public void UpdateCameraController()
     {
+        UpdateTouchMouse();
         if (WorlMapManager.Instance)
             WorlMapManager.Instance.UpdateWorldMap();
     }

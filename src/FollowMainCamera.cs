@@ -5,12 +5,18 @@ using UnityEngine;
 /// </summary>
 public class FollowMainCamera : MonoBehaviour
 {
+    public static FollowMainCamera _this;
     public Transform ObjectFollow;
     Transform MainCamera;           // The transform of the camera to follow.
     public float SpeedRotate = 1;
     Vector3 _offsetFromMain;        // Distance between cam and the object
 
     bool IsFollow;
+
+    void Awake()
+    {
+        _this = this;
+    }
 
     void Start()
     {

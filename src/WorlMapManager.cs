@@ -90,7 +90,7 @@ public class WorlMapManager : PineGameObject
         // init display character base on data save
         WorldCharacter._this.Init();
         // Init sun
-        SunFollow._this.Init(true);
+        FollowMainCamera._this.SetFollow(true);
         // init camera and go back characterPlaying
         CameraController.Instance.SetPostTarget(GetTeleport(_currentLVLPlaying).x);
         
@@ -264,7 +264,7 @@ public class WorlMapManager : PineGameObject
                     if (beginWorldLVL[_secondWorldLoad].isLoad)
                     {
                         int beginLVL = GetBeginLVLInWorld(_currenWorldPlaying);
-                        int lvlIndex = GetWorldLevelIndex(beginLVL);
+                        int lvlIndex = GetWorldLevelIndex(beginLVL + 1);
                         if (lvlIndex != -1)
                         {
                             // Viewport x above 1.5 means the first level of the current world is
@@ -272,9 +272,7 @@ public class WorlMapManager : PineGameObject
                             if (Camera.main.WorldToViewportPoint(_listPool[lvlIndex]._mapModel.transform.position).x > 1.5f)
                             {
                                 ClearWorldMap(_secondWorldLoad);
-                                _currenWorldPlaying = _secondWorldLoad;
-                                // After the swap, the world before the new current one is loaded
-                                // as the neighbour.
+                                // The world before the current one is loaded as the neighbour.
                                 _secondWorldLoad = _currenWorldPlaying - 1;
                                 LoadWorldMap(_secondWorldLoad);
                             }
@@ -292,12 +290,13 @@ public class WorlMapManager : PineGameObject
                 if(_currenWorldPlaying < beginWorldLVL.Length)
                 {
                     int beginLVL = GetBeginLVLInWorld(_currenWorldPlaying);
-                    int lvlIndex = GetWorldLevelIndex(beginLVL);
+                    int lvlIndex = GetWorldLevelIndex(beginLVL + 1);
                     if (lvlIndex != -1)
                     {
                         if (Camera.main.WorldToViewportPoint(_listPool[lvlIndex]._mapModel.transform.position).x > 1.5f)
                         {
                             ClearWorldMap(_currenWorldPlaying);
+                            _currenWorldPlaying = _secondWorldLoad;
                             _secondWorldLoad = _currenWorldPlaying - 1;
                             LoadWorldMap(_secondWorldLoad);
                         }
@@ -347,6 +346,12 @@ public class WorlMapManager : PineGameObject
                         LoadWorldMap(_secondWorldLoad);
                     }
                 }
+            }
+            else if (_secondWorldLoad < 0)
+            {
+                // Mirror of the right scroll past the last world: the first world loads its next one.
+                _secondWorldLoad = _currenWorldPlaying + 1;
+                LoadWorldMap(_secondWorldLoad);
             }
         }
     }
