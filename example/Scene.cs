@@ -42,10 +42,75 @@ public static class Scene
         sun.transform.position = new Vector3(150, 500, 0);
         sun.AddComponent<FollowMainCamera>().SpeedRotate = 30;
 
+        BuildMenu();
+
         new GameObject("TouchArea").AddComponent<TouchEventDetect>();
         new GameObject("Player").AddComponent<PlayerDragControl>();
 
         Engine.Play();
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    static Sprite[] Sprites(string prefix, int count)
+    {
+        var sprites = new Sprite[count];
+        for (int i = 0; i < count; i++) sprites[i] = new Sprite { name = prefix + (i + 1) };
+        return sprites;
+    }
+
+    /// <summary>The menu's canvas: the top bar and the character shop screen.</summary>
+    static void BuildMenu()
+    {
+        new GameObject("MainCharacter").AddComponent<MainCharacter>();
+        new GameObject("Sound").AddComponent<CharacterSoundPlay>();
+        var hud = new GameObject("HudManager").AddComponent<HudManager>();
+        new GameObject("TopHud").AddComponent<TopHud>();
+
+        var screen = new GameObject("CharacterScreen");
+        hud.CharacterScreen = screen;
+        var snapObject = Child(screen, "ScrollSnap");
+        var scrollRect = snapObject.AddComponent<UnityEngine.UI.ScrollRect>();
+        var snap = snapObject.AddComponent<UnityEngine.UI.Extensions.HorizontalScrollSnap>();
+        snap._scroll_rect = scrollRect;
+        var viewport = Child(snapObject, "Viewport");
+        viewport.transform.position = new Vector3(160, 0, 0);
+        scrollRect.viewport = (RectTransform)viewport.transform;
+        scrollRect.viewport.sizeDelta = new Vector2(Screen.width, Screen.height);
+        var content = Child(viewport, "Content");
+        scrollRect.content = (RectTransform)content.transform;
+        var characterManager = content.AddComponent<HudCharacterManager>();
+        characterManager.HorizontalScrollSnap = snap;
+        var card = new GameObject("CharacterCard");
+        ((RectTransform)card.transform).sizeDelta = new Vector2(400, 600);
+        characterManager.CharaterModel = card.AddComponent<HudCharacterModel>();
+        characterManager.CharaterModel.Rect = (RectTransform)card.transform;
+        Engine.Prefab(card);
+        Engine.FillInspector(characterManager, Child(screen, "CharacterInfo").transform);
+
+        var avatars = Child(screen, "AvatarRow").AddComponent<HudAvatarManager>();
+        avatars.contentPanel = (RectTransform)avatars.transform;
+        var avatar = new GameObject("Avatar");
+        avatars.Avatar = avatar.AddComponent<HudAvatar>();
+        Engine.Prefab(avatar);
+
+        var skinGroup = Child(screen, "SkinGroup");
+        var skins = Child(skinGroup, "SkinList").AddComponent<HudSkinManager>();
+        skins.SkinGroup = (RectTransform)skinGroup.transform;
+        var skinButton = new GameObject("SkinButton");
+        skins.Skin = skinButton.AddComponent<HudSkinCharacter>();
+        Engine.Prefab(skinButton);
+
+        Child(screen, "Stage3D").AddComponent<HudCharacter3dModel>();
+        var relics = Child(screen, "Relics").AddComponent<RelicHudObject>();
+        relics._listRelic = new System.Collections.Generic.List<RelicHudObject.RelicHud>();
+        for (int i = 0; i < 3; i++)
+            relics._listRelic.Add(new RelicHudObject.RelicHud { _iconGray = new Sprite { name = "RelicGray" + i }, _model = Child(relics.gameObject, "RelicModel" + i) });
     }
 
     static WorlMapManager.VarWorldList World(int beginLVL)
@@ -82,5 +147,14 @@ public static class Scene
                 Engine.Prefab(man);
                 Resources.Register("SceneGameplay/Prefab/CharacterModel/" + name, man);
             }
+        var avatarSprites = new System.Collections.Generic.List<Sprite>();
+        for (int i = 1; i <= CharacterCount; i++)
+        {
+            Resources.Register("SceneGameplay/Ui/texture_packer/Ui_Char_" + i, Sprites("Ui_Char_" + i + "_", SkinCount));
+            for (int s = 1; s <= SkinCount; s++) avatarSprites.Add(new Sprite { name = "M" + i + "_S" + s });
+        }
+        Resources.Register("SceneGameplay/Ui/texture_packer/avatar", avatarSprites.ToArray());
+        Resources.Register("SceneGameplay/Ui/texture_packer/avatarGray", avatarSprites.ConvertAll(a => new Sprite { name = a.name }).ToArray());
+        Resources.Register("SceneGameplay/Ui/texture_packer/TrophyHud", Sprites("Trophy", CharacterCount));
     }
 }

@@ -69,7 +69,7 @@ public class HudAvatarManager : MonoBehaviour
 						break;
 					}
 				}
-				if (SaveGame._this.dataSaveDetail.listCharacterShop[i].state == SaveGame.CharacterShop.enumCharacterShopState.c_Buyed)
+				if (SaveGame._this.dataSaveDetail.listCharacterShop[i].state == SaveGame.CharacterShop.enumCharacterShopState.notYetBuy)
 				{
 					listAvatar[num].ButtonAvatar.image.sprite = SetSpriteAvatar(i, SaveGame._this.GetCharacterSkinShopChoosingIndex(i), SpriteAvatarGray);
 				}
@@ -154,7 +154,7 @@ public class HudAvatarManager : MonoBehaviour
 				listAvatar[i].ButtonRect.localScale = new Vector3(0.75f, 0.75f, 1f);
 				listAvatar[i].layout.preferredWidth = 50f;
 			}
-			if (SaveGame._this.dataSaveDetail.listCharacterShop[listAvatar[i].avatarIndex].state == SaveGame.CharacterShop.enumCharacterShopState.c_Buyed)
+			if (SaveGame._this.dataSaveDetail.listCharacterShop[listAvatar[i].avatarIndex].state == SaveGame.CharacterShop.enumCharacterShopState.notYetBuy)
 			{
 				listAvatar[i].ButtonAvatar.image.sprite = SetSpriteAvatar(listAvatar[i].avatarIndex, SaveGame._this.GetCharacterSkinShopChoosingIndex(listAvatar[i].avatarIndex), SpriteAvatarGray);
 			}

@@ -527,7 +527,7 @@ public class HudCharacterManager : MonoBehaviour
 			ButtonBuy.image.SetNativeSize ();
 		} 
 		// Load new Skin
-		else if (SaveGame._this.dataSaveDetail.listCharacterShop [listCharacter [indexScreen].indexChar].ListSkin [skin].state == SaveGame.SkinCharacter.enumSkinState.lock1) 
+		else if (SaveGame._this.dataSaveDetail.listCharacterShop [listCharacter [indexScreen].indexChar].ListSkin [skin].state == SaveGame.SkinCharacter.enumSkinState.locked) 
 		{  
             // A negative coin price means the skin is earned through trophies, so the buy button
             // is hidden.
@@ -594,7 +594,7 @@ public class HudCharacterManager : MonoBehaviour
 		InfoPanel.gameObject.SetActive (false);
 
 
-		if (SaveGame._this.dataSaveDetail.listCharacterShop [listCharacter [indexScreen].indexChar].ListSkin [skin].state == SaveGame.SkinCharacter.enumSkinState.lock1) 
+		if (SaveGame._this.dataSaveDetail.listCharacterShop [listCharacter [indexScreen].indexChar].ListSkin [skin].state == SaveGame.SkinCharacter.enumSkinState.locked) 
 		{
 			InfoPanel.gameObject.SetActive (true);
 			text2.gameObject.SetActive (false);

@@ -45,10 +45,23 @@ public class SaveGame
         public List<SkinCharacter> ListSkin = new List<SkinCharacter>();
     }
 
+    public class Relic
+    {
+        public enum StateRelic
+        {
+            Relic_Lock = 0,
+            Relic_Active
+        }
+        public StateRelic _state;
+        public int _progress;
+    }
+
     public class DataSaveDetail
     {
+        public int currentCoin;
         public int indexCharacterChoosing;
         public List<CharacterShop> listCharacterShop = new List<CharacterShop>();
+        public List<Relic> _listRelic = new List<Relic>();
     }
 
     string PathSave
@@ -88,6 +101,8 @@ public class SaveGame
             }
             dataSaveDetail.listCharacterShop.Add(character);
         }
+        for (int i = 0; i < GameDesign.Instance._FileSkyDance_Relic._SheetRelics.totalData; i++)
+            dataSaveDetail._listRelic.Add(new Relic());
         DataSave();
     }
 
@@ -113,5 +128,14 @@ public class SaveGame
     public int GetCharacterSkinShopChoosingIndex(int indexCharacter)
     {
         return dataSaveDetail.listCharacterShop[indexCharacter].indexSkin;
+    }
+
+    /// <summary>
+    /// The relic quest's progress toward its design value, from 0 to 1.
+    /// </summary>
+    public float GetPercentRelicQuest(int idRelic)
+    {
+        float value = GameDesign.Instance._FileSkyDance_Relic._SheetRelics._propertyDetail[idRelic].value;
+        return Mathf.Clamp01(dataSaveDetail._listRelic[idRelic]._progress / value);
     }
 }

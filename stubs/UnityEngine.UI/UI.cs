@@ -14,6 +14,11 @@ namespace UnityEngine.Events
     }
 }
 
+namespace UnityEngine
+{
+    public class CanvasGroup : Behaviour { public float alpha = 1f; public bool interactable = true; public bool blocksRaycasts = true; }
+}
+
 namespace UnityEngine.UI
 {
     public class Graphic : MonoBehaviour
@@ -37,7 +42,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
         internal override void OnCloned() { base.OnCloned(); onClick = new ButtonClickedEvent(); }
     }
-    public class CanvasGroup : Behaviour { public float alpha = 1f; public bool interactable = true; public bool blocksRaycasts = true; }
     public class LayoutElement : MonoBehaviour { public float preferredWidth; }
     public class ScrollRect : MonoBehaviour
     {

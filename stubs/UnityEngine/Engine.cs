@@ -192,7 +192,7 @@ namespace UnityEngine
         }
 
         /// <summary>Gives each empty inspector reference (public or [SerializeField], not [HideInInspector]) a blank object.</summary>
-        internal static void FillInspector(Component c)
+        public static void FillInspector(Component c, Transform under = null)
         {
             if (c.GetType().Namespace != null && c.GetType().Namespace.StartsWith("UnityEngine")) return;
             bool wasLoading = loading;
@@ -206,7 +206,7 @@ namespace UnityEngine
                 if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
                 {
                     var child = new GameObject(f.Name);
-                    child.transform.SetParent(c.transform, false);
+                    child.transform.SetParent(under ?? c.transform, false);
                     blank = type == typeof(GameObject) ? child : type.IsAssignableFrom(typeof(RectTransform)) ? child.transform : (Object)child.AddComponent(type);
                 }
                 else

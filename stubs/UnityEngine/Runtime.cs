@@ -191,3 +191,15 @@ namespace UnityEngine
         internal override void OnCloned() { _bools = new Dictionary<string, bool>(_bools); }
     }
 }
+
+namespace UnityEngine
+{
+    public class AudioClip : Object { }
+    /// <summary>Keeps the clip last played.</summary>
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public int playCount;
+        public void Play() { playCount++; }
+    }
+}
