@@ -9,6 +9,9 @@ using UnityEngine.UI;
 
 public static class Host
 {
+    /// <summary>Play frames in real time, 60 a second (the example); tests play them at once.</summary>
+    public static bool RealTime;
+
     /// <summary>Runs one command; false on quit.</summary>
     public static bool Execute(string line)
     {
@@ -17,7 +20,11 @@ public static class Host
         switch (words[0])
         {
             case "frames":
-                for (int i = int.Parse(words[1]); i > 0; i--) Engine.Frame();
+                for (int i = int.Parse(words[1]); i > 0; i--)
+                {
+                    Engine.Frame();
+                    if (RealTime) System.Threading.Thread.Sleep(1000 / 60);
+                }
                 break;
             case "mouse":
                 Input.SetMouse(words[1] != "up", new Vector3(Number(words[2]), Number(words[3])));

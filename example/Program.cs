@@ -5,6 +5,7 @@ public static class Program
 {
     public static void Main()
     {
+        Host.RealTime = true;
         Scene.Build();
         string line;
         while ((line = Console.ReadLine()) != null && Host.Execute(line)) { }

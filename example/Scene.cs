@@ -106,11 +106,55 @@ public static class Scene
         skins.Skin = skinButton.AddComponent<HudSkinCharacter>();
         Engine.Prefab(skinButton);
 
+        BuildShop(hud);
+
         Child(screen, "Stage3D").AddComponent<HudCharacter3dModel>();
         var relics = Child(screen, "Relics").AddComponent<RelicHudObject>();
         relics._listRelic = new System.Collections.Generic.List<RelicHudObject.RelicHud>();
         for (int i = 0; i < 3; i++)
             relics._listRelic.Add(new RelicHudObject.RelicHud { _iconGray = new Sprite { name = "RelicGray" + i }, _model = Child(relics.gameObject, "RelicModel" + i) });
+    }
+
+    /// <summary>The shop: four groups side by side in a scrolled view, with the items the code handles.</summary>
+    static void BuildShop(HudManager hud)
+    {
+        new GameObject("IAPPurchasing").AddComponent<Pine.Unity.IAPPurchasing>();
+        var screen = new GameObject("ShopScreen");
+        hud.ShopScreen = screen;
+        var scroll = Child(screen, "ShopScroll").AddComponent<UnityEngine.UI.ScrollRect>();
+        var viewport = Child(scroll.gameObject, "Viewport");
+        viewport.transform.position = new Vector3(Screen.width / 2f, 0, 0);
+        scroll.viewport = (RectTransform)viewport.transform;
+        scroll.viewport.sizeDelta = new Vector2(Screen.width, 800);
+        var view = Child(viewport, "ViewScroll");
+        view.transform.localPosition = new Vector3(-Screen.width / 2f, 0, 0);
+        var shop = screen.AddComponent<HudShopManager>();
+        shop.HorizontalScrollRect = scroll;
+        shop.ViewSroll = (RectTransform)view.transform;
+        float left = 0;
+        shop.MustHaveItemGroup = Group(view, "MustHave", ref left, HudShopItem.enumTypeShop.IAP, 0, 1, 7, 100);
+        shop.SingleUseGroup = Group(view, "SingleUse", ref left, HudShopItem.enumTypeShop.SingleUse, 0, 1, 2, 3);
+        shop.CoinsGroup = Group(view, "Coins", ref left, HudShopItem.enumTypeShop.IAP, 2, 3, 4, 5, 6);
+        shop.OtherGroup = Group(view, "Other", ref left, HudShopItem.enumTypeShop.Other, 0);
+        Engine.FillInspector(shop, Child(screen, "Tabs").transform);
+    }
+
+    static GameObject Group(GameObject view, string name, ref float left, HudShopItem.enumTypeShop type, params int[] rows)
+    {
+        const float itemWidth = 200;
+        var group = Child(view, name);
+        var rect = (RectTransform)group.transform;
+        rect.sizeDelta = new Vector2(itemWidth * rows.Length, 600);
+        rect.localPosition = new Vector3(left + rect.sizeDelta.x / 2, 0, 0);
+        for (int i = 0; i < rows.Length; i++)
+        {
+            var item = Child(group, name + "Item" + rows[i]).AddComponent<HudShopItem>();
+            item.typeShop = type;
+            item.DesignIndex = rows[i];
+            item.transform.localPosition = new Vector3((i + 0.5f - rows.Length / 2f) * itemWidth, 0, 0);
+        }
+        left += rect.sizeDelta.x;
+        return group;
     }
 
     static WorlMapManager.VarWorldList World(int beginLVL)

@@ -8,6 +8,27 @@ public class HudManager : MonoBehaviour
     public static HudManager _this;
 
     public GameObject CharacterScreen;
+    public GameObject ShopScreen;
+
+    public enum enumStateOpenBox
+    {
+        Open_Shop = 0,
+        Open_FreeCharater
+    }
+
+    [HideInInspector]
+    public enumStateOpenBox _stateOpenBox;
+    [HideInInspector]
+    public int numTreasure;
+    /// <summary>
+    /// A gold treasure holds the free character of the social page, the last one of the shop.
+    /// </summary>
+    [HideInInspector]
+    public bool _goldTreasure;
+    [HideInInspector]
+    public bool dontShowAdsInterupt;
+    [HideInInspector]
+    public bool hasShowAdsMod;
 
     void Awake()
     {
@@ -18,6 +39,8 @@ public class HudManager : MonoBehaviour
     {
         if (CharacterScreen.activeInHierarchy)
             HudCharacterManager._this.HudCharacterUpdate();
+        if (ShopScreen.activeInHierarchy)
+            HudShopManager._this.HudShopUpdate();
     }
 
     /// <summary>
@@ -52,5 +75,89 @@ public class HudManager : MonoBehaviour
         TopHud._this.UpdateCoin();
         HudCharacterManager._this.ChangeTitle(HudCharacterManager._this.GetCurrentScreenIndex(indexChar), skin);
         HudSkinManager._this.UpdateSkinSelect(indexChar, skin);
+    }
+
+    /// <summary>
+    /// Buys the product from the store, or grants it when restored. Rows 0 and 7 double the coins, row 1 is the
+    /// starter pack, and every row gives its coin value.
+    /// </summary>
+    public void OnButtonIAPClicked(string productID, bool isRestore)
+    {
+        if (!isRestore)
+        {
+            Pine.Unity.IAPPurchasing._this.BuyProduct(productID, (bool success) =>
+            {
+                if (success)
+                    OnButtonIAPClicked(productID, true);
+            });
+            return;
+        }
+        SaveGame.DataSaveDetail dataSave = SaveGame._this.dataSaveDetail;
+        GameDesign.FileDesign.SheetIAP sheet = GameDesign.Instance._FileDesign._SheetIAP;
+        for (int i = 0; i < sheet.totalData; i++)
+        {
+            if (sheet._propertyDetail[i].ID != productID)
+                continue;
+            if (i == 0 || i == 7)
+                dataSave.isDoubleCoin = true;
+            else if (i == 1)
+                dataSave.isHasStarterPack = true;
+            dataSave.currentCoin += sheet._propertyDetail[i].value;
+        }
+        SaveGame._this.DataSave();
+        TopHud._this.UpdateCoin();
+        HudShopManager._this.OnBuyComplete();
+    }
+
+    public void OnButtonSettingRestorePurchase()
+    {
+        Pine.Unity.IAPPurchasing._this.RestorePurchases((string[] productIDs) =>
+        {
+            foreach (string productID in productIDs)
+                OnButtonIAPClicked(productID, true);
+        });
+    }
+
+    /// <summary>
+    /// Opens numTreasure boxes: from the shop each costs 500 coins and holds a character not yet bought; a gold
+    /// treasure holds the social page's character.
+    /// </summary>
+    public void OnButtonTreasureStart()
+    {
+        SaveGame.DataSaveDetail dataSave = SaveGame._this.dataSaveDetail;
+        if (_stateOpenBox == enumStateOpenBox.Open_Shop)
+            dataSave.currentCoin -= 500 * numTreasure;
+        int freeCharacter = dataSave.listCharacterShop.Count - 1;
+        for (int n = 0; n < numTreasure; n++)
+        {
+            System.Collections.Generic.List<int> locked = new System.Collections.Generic.List<int>();
+            for (int i = 0; i < freeCharacter; i++)
+            {
+                if (dataSave.listCharacterShop[i].state == SaveGame.CharacterShop.enumCharacterShopState.notYetBuy
+                    && GameDesign.Instance._FileDesign._SheetCharacter._propertyDetail[i].coinBuy >= 0)
+                    locked.Add(i);
+            }
+            int index = _goldTreasure ? freeCharacter : (locked.Count > 0 ? locked[Random.Range(0, locked.Count)] : -1);
+            if (index != -1)
+            {
+                dataSave.listCharacterShop[index].state = SaveGame.CharacterShop.enumCharacterShopState.bough;
+                dataSave.listCharacterShop[index].ListSkin[0].state = SaveGame.SkinCharacter.enumSkinState.unLock;
+                Debug.Log("Treasure " + GameDesign.Instance._FileDesign._SheetCharacter._propertyDetail[index].name);
+            }
+        }
+        _goldTreasure = false;
+        numTreasure = 0;
+        SaveGame._this.DataSave();
+        TopHud._this.UpdateCoin();
+        HudShopManager._this.OnBuyComplete();
+    }
+
+    /// <summary>
+    /// The time left for the trophy quest: until the end of the day.
+    /// </summary>
+    public string GetTextTimeTrophy()
+    {
+        System.TimeSpan left = System.DateTime.Today.AddDays(1) - System.DateTime.Now;
+        return string.Format(" ({0:D2}:{1:D2}:{2:D2})", left.Hours, left.Minutes, left.Seconds);
     }
 }

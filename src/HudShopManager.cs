@@ -148,7 +148,7 @@ public class HudShopManager : MonoBehaviour
                 HudManager._this.numTreasure = 1;
                 HudManager._this.OnButtonTreasureStart();
             }
-            else if (dataSave.currentCoin >= item.CoinSkipQuest )
+            else if (item.DesignIndex > 0 && dataSave.currentCoin >= item.CoinSkipQuest )
             {
                 // Quest rows are grouped three per quest group. For example, group 2 with item
                 // index 3 reads row 2*3+2 = 8.
@@ -213,7 +213,7 @@ public class HudShopManager : MonoBehaviour
         SaveGame.DataSaveDetail dataSave = SaveGame._this.dataSaveDetail;
         // Once character slot 14 is no longer locked, the social reward counts as claimed, even if
         // the page was never visited.
-        if (dataSave.listCharacterShop[14].state != SaveGame.enumStateCharacter.Locked)
+        if (dataSave.listCharacterShop[14].state != SaveGame.CharacterShop.enumCharacterShopState.notYetBuy)
         {
             dataSave.isLikeFB = true;
         }

@@ -12,8 +12,36 @@ public class MainCharacter : MonoBehaviour
     /// </summary>
     public bool _stopAnimInShop;
 
+    /// <summary>
+    /// Progress of this play on each quest type, by QuestHudManager.enumTypeQuest.
+    /// </summary>
+    [HideInInspector]
+    public int[] _questValue = new int[6];
+
+    /// <summary>
+    /// The quest group that achievement checks count.
+    /// </summary>
+    [HideInInspector]
+    public int _achivementQuestGroup;
+
     void Awake()
     {
         _this = this;
+    }
+
+    public void SynQuestCheckFromSave()
+    {
+        _questValue = (int[])SaveGame._this.dataSaveDetail.questValue.Clone();
+    }
+
+    public void ResetQuestVar()
+    {
+        for (int i = 0; i < _questValue.Length; i++)
+            _questValue[i] = 0;
+    }
+
+    public void SynAchivementCheckFromSave()
+    {
+        _achivementQuestGroup = SaveGame._this.dataSaveDetail.currentQuestGroup;
     }
 }

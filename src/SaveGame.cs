@@ -56,9 +56,32 @@ public class SaveGame
         public int _progress;
     }
 
+    public enum enumQuestState
+    {
+        InProgress = 0,
+        Complete,
+        NotifyOn
+    }
+
+    public enum SaveTripleCoin
+    {
+        Save_None = 0,
+        Save_Active
+    }
+
     public class DataSaveDetail
     {
         public int currentCoin;
+        public int currentQuestGroup;
+        public enumQuestState[] questState = new enumQuestState[3];
+        public int[] questValue = new int[6];
+        public int currentMultiScore = 1;
+        public bool isCompleteCollectTrophy;
+        public bool isLikeFB;
+        public bool isDoubleCoin;
+        public bool isHasStarterPack;
+        public SaveTripleCoin stateSaveTriple;
+        public System.DateTime timeBuyDoubleCoin;
         public int indexCharacterChoosing;
         public List<CharacterShop> listCharacterShop = new List<CharacterShop>();
         public List<Relic> _listRelic = new List<Relic>();
@@ -86,6 +109,9 @@ public class SaveGame
         }
         // First run: character 0 is bought and chosen, and every character wears its default skin 0.
         dataSaveDetail = new DataSaveDetail();
+        // The triple-coin offer runs for the first day.
+        dataSaveDetail.stateSaveTriple = SaveTripleCoin.Save_Active;
+        dataSaveDetail.timeBuyDoubleCoin = System.DateTime.Now.AddDays(1);
         GameDesign.FileDesign.SheetCharacter sheet = GameDesign.Instance._FileDesign._SheetCharacter;
         for (int i = 0; i < sheet.totalData; i++)
         {
@@ -137,5 +163,46 @@ public class SaveGame
     {
         float value = GameDesign.Instance._FileSkyDance_Relic._SheetRelics._propertyDetail[idRelic].value;
         return Mathf.Clamp01(dataSaveDetail._listRelic[idRelic]._progress / value);
+    }
+
+    /// <summary>
+    /// The three quests of the group are done: the next group starts with its quests in progress.
+    /// </summary>
+    public void ComplateAllQuest()
+    {
+        int totalGroup = GameDesign.Instance._FileSkyDance_Challenges._Sheetquest_design.totalData / 3;
+        dataSaveDetail.currentQuestGroup = System.Math.Min(dataSaveDetail.currentQuestGroup + 1, totalGroup - 1);
+        for (int i = 0; i < dataSaveDetail.questState.Length; i++)
+            dataSaveDetail.questState[i] = enumQuestState.InProgress;
+        for (int i = 0; i < dataSaveDetail.questValue.Length; i++)
+            dataSaveDetail.questValue[i] = 0;
+    }
+
+    /// <summary>
+    /// The score multiplier grows by one with each quest group reached.
+    /// </summary>
+    public void ConfigCurrentMultiScore()
+    {
+        dataSaveDetail.currentMultiScore = dataSaveDetail.currentQuestGroup + 1;
+    }
+
+    /// <summary>
+    /// True once every character with a trophy target has reached it, until that is marked complete.
+    /// </summary>
+    public bool CharacterTrophyCollectAll()
+    {
+        if (dataSaveDetail.isCompleteCollectTrophy)
+            return false;
+        for (int i = 0; i < dataSaveDetail.listCharacterShop.Count; i++)
+        {
+            if (dataSaveDetail.listCharacterShop[i].currentTrophy < GameDesign.Instance._FileDesign._SheetCharacter._propertyDetail[i].trophyBuy)
+                return false;
+        }
+        return true;
+    }
+
+    public void SetCompleteCollectTrophy()
+    {
+        dataSaveDetail.isCompleteCollectTrophy = true;
     }
 }

@@ -64,3 +64,12 @@ namespace UnityEngine
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
     }
 }
+
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static System.Random _random = new System.Random();
+        public static int Range(int min, int max) { return _random.Next(min, max); }
+    }
+}
