@@ -70,7 +70,13 @@ public static class Scene
         new GameObject("MainCharacter").AddComponent<MainCharacter>();
         new GameObject("Sound").AddComponent<CharacterSoundPlay>();
         var hud = new GameObject("HudManager").AddComponent<HudManager>();
-        new GameObject("TopHud").AddComponent<TopHud>();
+        hud.TopHudRectTransform = (RectTransform)new GameObject("TopHud").AddComponent<TopHud>().transform;
+        Engine.FillInspector(hud);
+        hud.DailyQuestButtonBoxUpHud.alpha = 0;
+        hud.DailyQuestButtonBoxUpHud.transform.localPosition = new Vector3(-667, 0, 0);
+        Track<HudDailyReward_2>(hud.DailyQuestButtonBoxUpHud.gameObject, "DailyPanelTrack");
+        Track<HudDailyReward>(null, "DailyTrack");
+        new GameObject("DailyBonus").AddComponent<HudDailyBonus>();
 
         var screen = new GameObject("CharacterScreen");
         hud.CharacterScreen = screen;
@@ -113,6 +119,14 @@ public static class Scene
         relics._listRelic = new System.Collections.Generic.List<RelicHudObject.RelicHud>();
         for (int i = 0; i < 3; i++)
             relics._listRelic.Add(new RelicHudObject.RelicHud { _iconGray = new Sprite { name = "RelicGray" + i }, _model = Child(relics.gameObject, "RelicModel" + i) });
+    }
+
+    /// <summary>A daily quest track: slot 0 is in the scene, the others are cloned from it.</summary>
+    static void Track<T>(GameObject parent, string name) where T : HudDailyReward
+    {
+        var track = parent == null ? new GameObject(name) : Child(parent, name);
+        var reward = track.AddComponent<T>();
+        reward.Daily = Child(track, "Day").AddComponent<HudDaily>();
     }
 
     /// <summary>The shop: four groups side by side in a scrolled view, with the items the code handles.</summary>

@@ -10,6 +10,30 @@ public class HudManager : MonoBehaviour
     public GameObject CharacterScreen;
     public GameObject ShopScreen;
 
+    [Header("Daily quest panel")]
+    public RectTransform MainMenuTopHud;
+    public RectTransform MainMenuBottomHud;
+    public CanvasGroup MainMenuGroupOpacity;
+    public RectTransform TopHudRectTransform;
+    public RectTransform DailyQuestButtonBoxUpHudBottomPanel;
+    public CanvasGroup DailyQuestButtonBoxUpHud;
+    public CanvasGroup DailyQuestButtonBoxUpHudPanel;
+    public UnityEngine.UI.Text TextQuest;
+    public GameObject TapToStart;
+    [HideInInspector]
+    public bool IsEffectDoing;
+
+    /// <summary>
+    /// The screen that the Android back button leaves.
+    /// </summary>
+    public enum ScreenStatus
+    {
+        SCREEN_MAIN_MENU = 0,
+        SCREEN_DAILY_REWARD
+    }
+    [HideInInspector]
+    public ScreenStatus _screenStatus;
+
     public enum enumStateOpenBox
     {
         Open_Shop = 0,
@@ -41,6 +65,11 @@ public class HudManager : MonoBehaviour
             HudCharacterManager._this.HudCharacterUpdate();
         if (ShopScreen.activeInHierarchy)
             HudShopManager._this.HudShopUpdate();
+    }
+
+    public void SetAndroidBackScreenStatus(ScreenStatus status)
+    {
+        _screenStatus = status;
     }
 
     /// <summary>

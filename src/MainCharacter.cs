@@ -12,6 +12,8 @@ public class MainCharacter : MonoBehaviour
     /// </summary>
     public bool _stopAnimInShop;
 
+    public DailyQuest dailyQuest = new DailyQuest();
+
     /// <summary>
     /// Progress of this play on each quest type, by QuestHudManager.enumTypeQuest.
     /// </summary>

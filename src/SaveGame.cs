@@ -69,8 +69,28 @@ public class SaveGame
         Save_Active
     }
 
+    public class DailyQuest
+    {
+        public int CurrentIndex;
+        public enumQuestState QuestState;
+        public System.DateTime TimeToReset;
+    }
+
+    public class DailyBonus
+    {
+        public enum enumStateBonus
+        {
+            Bonus_None = 0,
+            Bonus_Open,
+            Bonus_Complete
+        }
+        public enumStateBonus stateBonus;
+    }
+
     public class DataSaveDetail
     {
+        public DailyQuest dailyQuest = new DailyQuest();
+        public DailyBonus dailyBonus = new DailyBonus();
         public int currentCoin;
         public int currentQuestGroup;
         public enumQuestState[] questState = new enumQuestState[3];
@@ -112,6 +132,8 @@ public class SaveGame
         // The triple-coin offer runs for the first day.
         dataSaveDetail.stateSaveTriple = SaveTripleCoin.Save_Active;
         dataSaveDetail.timeBuyDoubleCoin = System.DateTime.Now.AddDays(1);
+        dataSaveDetail.dailyQuest.TimeToReset = System.DateTime.Today.AddDays(1);
+        dataSaveDetail.dailyBonus.stateBonus = DailyBonus.enumStateBonus.Bonus_Open;
         GameDesign.FileDesign.SheetCharacter sheet = GameDesign.Instance._FileDesign._SheetCharacter;
         for (int i = 0; i < sheet.totalData; i++)
         {

@@ -30,13 +30,14 @@ namespace UnityEngine
     {
         public const float FrameTime = 1f / 60f;
         public static float timeScale = 1f;
-        public static float time { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
+        static double _time;
+        public static float time { get { return (float)_time; } }
+        public static float realtimeSinceStartup { get { return (float)(frameCount / 60.0); } }
         public static int frameCount { get; private set; }
         public static float deltaTime { get { return FrameTime * timeScale; } }
         public static float unscaledDeltaTime { get { return FrameTime; } }
-        internal static void EndFrame() { time += deltaTime; realtimeSinceStartup += FrameTime; frameCount++; }
-        internal static void Reset() { timeScale = 1f; time = 0; realtimeSinceStartup = 0; frameCount = 0; }
+        internal static void EndFrame() { _time += timeScale / 60.0; frameCount++; }
+        internal static void Reset() { timeScale = 1f; _time = 0; frameCount = 0; }
     }
 
     public static class Screen
