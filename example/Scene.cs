@@ -77,6 +77,7 @@ public static class Scene
         Track<HudDailyReward_2>(hud.DailyQuestButtonBoxUpHud.gameObject, "DailyPanelTrack");
         Track<HudDailyReward>(null, "DailyTrack");
         new GameObject("DailyBonus").AddComponent<HudDailyBonus>();
+        BuildRecord();
 
         var screen = new GameObject("CharacterScreen");
         hud.CharacterScreen = screen;
@@ -119,6 +120,27 @@ public static class Scene
         relics._listRelic = new System.Collections.Generic.List<RelicHudObject.RelicHud>();
         for (int i = 0; i < 3; i++)
             relics._listRelic.Add(new RelicHudObject.RelicHud { _iconGray = new Sprite { name = "RelicGray" + i }, _model = Child(relics.gameObject, "RelicModel" + i) });
+    }
+
+    /// <summary>The dialog on the menu's canvas and the record panel with its face cam button.</summary>
+    static void BuildRecord()
+    {
+        var canvas = new GameObject("HudController").AddComponent<HudController>();
+        canvas._dialog = Child(canvas.gameObject, "Dialog").AddComponent<Dialog>();
+        Engine.FillInspector(canvas._dialog);
+        canvas._dialog.gameObject.SetActive(false);
+
+        var record = new GameObject("RecordController");
+        var controller = record.AddComponent<RecordController>();
+        record.AddComponent<WebcameController>();
+        var panel = Child(record, "RecordPanel");
+        panel.AddComponent<CanvasGroup>();
+        controller._rectRecord = (RectTransform)panel.transform;
+        var button = Child(panel, "ButtonRecord");
+        button.AddComponent<CanvasGroup>();
+        controller._btRecord = button.AddComponent<UnityEngine.UI.Button>();
+        controller._faceCame = Child(button, "FaceCam").AddComponent<UnityEngine.UI.RawImage>();
+        panel.SetActive(false);
     }
 
     /// <summary>A daily quest track: slot 0 is in the scene, the others are cloned from it.</summary>

@@ -57,6 +57,7 @@ public class RecordController : MonoBehaviour
 	}
 	public void DiscardVides()
 	{
+		_recording = false;
 	}
 
 	public void ChangeSizeButton(bool bigSize = false)
@@ -104,9 +105,11 @@ public class RecordController : MonoBehaviour
 	public void StartAppearRecord()
 	{
 		_recording = false;
+		PlayAppearRecord();
 	}
 	public void StartDisappearRecord(bool isRecord)
 	{
+		PlayDisappearRecord(isRecord);
 	}
 	private void PlayAppearRecord()
 	{
@@ -256,6 +259,8 @@ public class RecordController : MonoBehaviour
 	public void StopRecord()
 	{
 		UnityEngine.Debug.Log("<==##==> Stop Record:");
+		Everyplay.StopRecording();
+		SetOutFaceCame(true);
 	}
 	public void GrantPermission()
 	{

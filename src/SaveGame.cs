@@ -92,6 +92,8 @@ public class SaveGame
         public DailyQuest dailyQuest = new DailyQuest();
         public DailyBonus dailyBonus = new DailyBonus();
         public int currentCoin;
+        public int _numDontReplay = 5;
+        public bool _showPermissionFaceCame;
         public int currentQuestGroup;
         public enumQuestState[] questState = new enumQuestState[3];
         public int[] questValue = new int[6];

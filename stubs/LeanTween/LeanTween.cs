@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { notUsed, linear, easeInQuad, easeOutQuad, easeInOutQuad, easeOutQuart, easeOutBack }
+public enum LeanTweenType { notUsed, linear, easeLinear = linear, easeInQuad, easeOutQuad, easeInOutQuad, easeOutQuart, easeOutBack }
 
 public class LTDescr
 {

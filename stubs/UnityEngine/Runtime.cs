@@ -204,3 +204,21 @@ namespace UnityEngine
         public void Play() { playCount++; }
     }
 }
+
+namespace UnityEngine
+{
+    public struct WebCamDevice { public string name; public bool isFrontFacing; }
+
+    /// <summary>A device with one front camera; its rotation is the host's setting.</summary>
+    public class WebCamTexture : Texture
+    {
+        public static WebCamDevice[] devices = { new WebCamDevice { name = "Front Camera", isFrontFacing = true } };
+        public static int deviceRotationAngle = 90;
+        public bool isPlaying { get; private set; }
+        public bool videoVerticallyMirrored { get { return false; } }
+        public int videoRotationAngle { get { return deviceRotationAngle; } }
+        public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight) { name = deviceName; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+}
