@@ -74,7 +74,8 @@ public static class Host
             else if (words[i + 3].Contains('#')) args[i] = Find(words[i + 3]);
             else args[i] = Convert.ChangeType(words[i + 3], type, CultureInfo.InvariantCulture);
         }
-        method.Invoke(target, args);
+        object result = method.Invoke(target, args);
+        if (method.ReturnType != typeof(void)) Console.WriteLine(result);
     }
 
     /// <summary>The screen: each active object with its x position and any text it shows.</summary>

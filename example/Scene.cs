@@ -79,6 +79,14 @@ public static class Scene
         new GameObject("DailyBonus").AddComponent<HudDailyBonus>();
         BuildRecord();
 
+        new GameObject("ApplovinController").AddComponent<ApplovinController>();
+        new GameObject("TestADSManager").AddComponent<TestADSManager>();
+        var ads = new GameObject("Ads");
+        ads.AddComponent<Pine.Unity.AdmobController>();
+        ads.AddComponent<Pine.Unity.UnityAdsController>();
+        ads.AddComponent<Pine.Unity.VungleAdsController>();
+        ads.AddComponent<Pine.Unity.GoogleService>();
+
         var screen = new GameObject("CharacterScreen");
         hud.CharacterScreen = screen;
         var snapObject = Child(screen, "ScrollSnap");

@@ -23,6 +23,11 @@ public class HudManager : MonoBehaviour
     [HideInInspector]
     public bool IsEffectDoing;
 
+    [Header("Ranking")]
+    public UnityEngine.UI.Text TextRanking;
+    [HideInInspector]
+    public int _currentRank;
+
     /// <summary>
     /// The screen that the Android back button leaves.
     /// </summary>
@@ -65,6 +70,11 @@ public class HudManager : MonoBehaviour
             HudCharacterManager._this.HudCharacterUpdate();
         if (ShopScreen.activeInHierarchy)
             HudShopManager._this.HudShopUpdate();
+    }
+
+    public void UpdateRanking()
+    {
+        TextRanking.text = "#" + _currentRank.ToString("n0");
     }
 
     public void SetAndroidBackScreenStatus(ScreenStatus status)

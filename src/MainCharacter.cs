@@ -15,6 +15,12 @@ public class MainCharacter : MonoBehaviour
     public DailyQuest dailyQuest = new DailyQuest();
 
     /// <summary>
+    /// Set while a game is being played; the menu leaves it off.
+    /// </summary>
+    [HideInInspector]
+    public bool _isPlayingGame;
+
+    /// <summary>
     /// Progress of this play on each quest type, by QuestHudManager.enumTypeQuest.
     /// </summary>
     [HideInInspector]
@@ -45,5 +51,10 @@ public class MainCharacter : MonoBehaviour
     public void SynAchivementCheckFromSave()
     {
         _achivementQuestGroup = SaveGame._this.dataSaveDetail.currentQuestGroup;
+    }
+
+    public bool IsPlayingGame()
+    {
+        return _isPlayingGame;
     }
 }
