@@ -109,6 +109,8 @@ public class AdsAndServicesTests : Play
         ISavedGameMetadata opened = null;
         service.CheckDataFromCloud((status, meta) => { Assert.Equal(SavedGameRequestStatus.Success, status); opened = meta; });
         service.SynDataToCloud(opened, Encoding.UTF8.GetBytes("coins=200"), (status, meta) => Assert.Equal(SavedGameRequestStatus.Success, status));
+        for (int i = 0; i < 60; i++) service.SynDataToCloud(opened, Encoding.UTF8.GetBytes("coins=200"), (status, meta) => { });
+        Assert.Equal(System.TimeSpan.FromMinutes(61), opened.TotalTimePlayed);
         byte[] read = null;
         service.CheckDataFromCloud((status, meta) => service.ReadDataFromCloud(meta, (s, data) => read = data));
         Assert.Equal("coins=200", Encoding.UTF8.GetString(read));

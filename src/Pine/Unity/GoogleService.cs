@@ -154,11 +154,10 @@ namespace Pine.Unity
         public void SynDataToCloud(ISavedGameMetadata game, byte[] savedData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
             SavedGameMetadataUpdate.Builder builder = new SavedGameMetadataUpdate.Builder();
-            // TimeSpan.Minutes is only the minutes part (0 to 59), not the total, so 2 h 10 min of
-            // play is written back as 11 min. The longest-playtime conflict rule compares this
-            // value.
+            // Each commit adds a minute to the total play time, which the longest-playtime conflict
+            // rule compares.
             builder = builder
-                .WithUpdatedPlayedTime(TimeSpan.FromMinutes(game.TotalTimePlayed.Minutes + 1))
+                .WithUpdatedPlayedTime(TimeSpan.FromMinutes(game.TotalTimePlayed.TotalMinutes + 1))
                 .WithUpdatedDescription("Saved at: " + System.DateTime.Now);
 
             SavedGameMetadataUpdate updatedMetadata = builder.Build();
