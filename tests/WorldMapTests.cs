@@ -127,4 +127,33 @@ public class WorldMapTests : Play
             Run("call TouchEventDetect OnPointerDown", "call TouchEventDetect OnPointerUp", "call PlayerDragControl OnMouseDown", "call PlayerDragControl OnMouseUp")
                 .Split('\n', System.StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()));
     }
+
+    [Fact]
+    public void ScrollRulesFlingOnDecayingSpringBackAtThePinnedSpeedAndKeepToTheBand()
+    {
+        var scroll = new ScrollController();
+        scroll.Init(-1000, 0, 200, 20, 1, true);
+        scroll.SetCurrent(0);
+        scroll.SetState(0);
+        scroll.AddOffset(-10);
+        scroll.ForceToTarget();
+        scroll.End();
+        scroll.UpdateScroll();
+        Assert.Equal(-19, scroll.GetCurrent(), 3);
+        for (int i = 0; i < 100; i++) scroll.UpdateScroll();
+        Assert.False(scroll.IsScrolling());
+        Assert.InRange(scroll.GetCurrent(), -101, -90);
+
+        scroll.SetCurrent(0);
+        scroll.AddOffset(500);
+        scroll.ValidateRangeExt();
+        scroll.ForceToTarget();
+        Assert.Equal(200, scroll.GetCurrent());
+        scroll.SetState(1);
+        scroll.UpdateScroll();
+        Assert.Equal(200, scroll.GetCurrent());
+        scroll.SetState(2);
+        var path = Enumerable.Range(0, 12).Select(_ => { scroll.UpdateScroll(); return scroll.GetCurrent(); }).ToArray();
+        Assert.Equal(new float[] { 200, 180, 160, 140, 120, 100, 80, 60, 40, 20, 0, 0 }, path);
+    }
 }
