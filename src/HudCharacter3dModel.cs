@@ -19,9 +19,7 @@ public class HudCharacter3dModel : MonoBehaviour
     {
         if (_currentModel != null)
             Destroy(_currentModel.gameObject);
-        System.Text.StringBuilder s = new System.Text.StringBuilder();
-        s.AppendFormat("SceneGameplay/Prefab/CharacterModel/Man_{0}_Skin_{1}", indexChar + 1, skin + 1);
-        _currentModel = (Instantiate(Resources.Load(s.ToString())) as GameObject).GetComponent<CharacterModel>();
+        _currentModel = WorldCharacter._this.GetCharacterModel(indexChar, skin);
         _currentModel.transform.SetParent(transform, false);
         _currentModel.transform.localPosition = Vector3.zero;
         _currentModel._animator.Play("idle");
