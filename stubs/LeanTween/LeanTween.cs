@@ -57,7 +57,11 @@ public static class LeanTween
 
     static LeanTween()
     {
-        Engine.AfterUpdate += () => _tweens.RemoveAll(t => _tweens.Contains(t) && t.Step());
+        Engine.AfterUpdate += () =>
+        {
+            foreach (var t in _tweens.ToArray())
+                if (_tweens.Contains(t) && t.Step()) _tweens.Remove(t);
+        };
         Engine.Resetting += () => _tweens.Clear();
     }
 
