@@ -263,11 +263,11 @@ public class WorlMapManager : PineGameObject
                 {
                     if (beginWorldLVL[_secondWorldLoad].isLoad)
                     {
-                        int beginLVL = GetBeginLVLInWorld(_currenWorldPlaying);
+                        int beginLVL = GetBeginLVLInWorld(_secondWorldLoad);
                         int lvlIndex = GetWorldLevelIndex(beginLVL + 1);
                         if (lvlIndex != -1)
                         {
-                            // Viewport x above 1.5 means the first level of the current world is
+                            // Viewport x above 1.5 means the first level of the neighbour world is
                             // half a screen past the right edge.
                             if (Camera.main.WorldToViewportPoint(_listPool[lvlIndex]._mapModel.transform.position).x > 1.5f)
                             {

@@ -80,6 +80,8 @@ public class WorldMapTests : Play
             int[] levels = LoadedLevels();
             Assert.Equal(levels.Distinct().Count(), levels.Length);
             Assert.True(levels.Length <= 20);
+            var onScreen = Enumerable.Range(1, 30).Where(n => Camera.main.WorldToViewportPoint(new Vector3(-(n - 1) * Scene.LevelSpacing, 0, 0)).x is >= 0 and <= 1);
+            Assert.Subset(levels.ToHashSet(), onScreen.ToHashSet());
         }
         Assert.Equal(Enumerable.Range(1, 10), LoadedLevels());
         Run(Drag(700, 100));
