@@ -71,6 +71,8 @@ public static class Scene
         new GameObject("Sound").AddComponent<CharacterSoundPlay>();
         var hud = new GameObject("HudManager").AddComponent<HudManager>();
         hud.TopHudRectTransform = (RectTransform)new GameObject("TopHud").AddComponent<TopHud>().transform;
+        hud.CharacterScreen = new GameObject("CharacterScreen");
+        hud.ShopScreen = new GameObject("ShopScreen");
         Engine.FillInspector(hud);
         hud.DailyQuestButtonBoxUpHud.alpha = 0;
         hud.DailyQuestButtonBoxUpHud.transform.localPosition = new Vector3(-667, 0, 0);
@@ -87,8 +89,7 @@ public static class Scene
         ads.AddComponent<Pine.Unity.VungleAdsController>();
         ads.AddComponent<Pine.Unity.GoogleService>();
 
-        var screen = new GameObject("CharacterScreen");
-        hud.CharacterScreen = screen;
+        var screen = hud.CharacterScreen;
         var snapObject = Child(screen, "ScrollSnap");
         var scrollRect = snapObject.AddComponent<UnityEngine.UI.ScrollRect>();
         var snap = snapObject.AddComponent<UnityEngine.UI.Extensions.HorizontalScrollSnap>();
@@ -109,9 +110,11 @@ public static class Scene
         Engine.FillInspector(characterManager, Child(screen, "CharacterInfo").transform);
 
         var avatars = Child(screen, "AvatarRow").AddComponent<HudAvatarManager>();
+        avatars.gameObject.AddComponent<UnityEngine.UI.HorizontalLayoutGroup>();
         avatars.contentPanel = (RectTransform)avatars.transform;
         var avatar = new GameObject("Avatar");
         avatars.Avatar = avatar.AddComponent<HudAvatar>();
+        avatars.Avatar.layout = avatar.AddComponent<UnityEngine.UI.LayoutElement>();
         Engine.Prefab(avatar);
 
         var skinGroup = Child(screen, "SkinGroup");
@@ -155,16 +158,17 @@ public static class Scene
     static void Track<T>(GameObject parent, string name) where T : HudDailyReward
     {
         var track = parent == null ? new GameObject(name) : Child(parent, name);
+        track.AddComponent<UnityEngine.UI.HorizontalLayoutGroup>();
         var reward = track.AddComponent<T>();
         reward.Daily = Child(track, "Day").AddComponent<HudDaily>();
+        ((RectTransform)reward.Daily.transform).sizeDelta = new Vector2(120, 120);
     }
 
     /// <summary>The shop: four groups side by side in a scrolled view, with the items the code handles.</summary>
     static void BuildShop(HudManager hud)
     {
         new GameObject("IAPPurchasing").AddComponent<Pine.Unity.IAPPurchasing>();
-        var screen = new GameObject("ShopScreen");
-        hud.ShopScreen = screen;
+        var screen = hud.ShopScreen;
         var scroll = Child(screen, "ShopScroll").AddComponent<UnityEngine.UI.ScrollRect>();
         var viewport = Child(scroll.gameObject, "Viewport");
         viewport.transform.position = new Vector3(Screen.width / 2f, 0, 0);

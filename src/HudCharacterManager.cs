@@ -507,6 +507,7 @@ public class HudCharacterManager : MonoBehaviour
 				GameDesign.FileDesign.SheetCharacter.PropertyDetail w = GameDesign.Instance._FileDesign._SheetCharacter._propertyDetail [i];
 				if (w.coinBuy < 0 && SaveGame._this.dataSaveDetail.listCharacterShop [i].currentTrophy >= w.trophyBuy) {
 					SaveGame._this.dataSaveDetail.listCharacterShop [i].state = SaveGame.CharacterShop.enumCharacterShopState.bough;
+					SaveGame._this.dataSaveDetail.listCharacterShop [i].ListSkin [0].state = SaveGame.SkinCharacter.enumSkinState.unLock;
 					needSave = true;
 				}
 			}			

@@ -57,6 +57,8 @@ public class CharacterShopTests : Play
         Start("call HudAvatar#4 ChooseAvatar HudAvatar#4", "frames 90");
         Assert.Equal(4, Page);
         Assert.Equal("Robot", Shop.Name.text);
+        Assert.InRange(Avatar(4).ButtonRect.position.x, Screen.width / 2f - 60, Screen.width / 2f + 60);
+        Assert.Equal(25 + 13 * 50 + 10 + 25, HudAvatarManager._this.GetWList(), 3);
     }
 
     [Fact]
@@ -106,6 +108,11 @@ public class CharacterShopTests : Play
         Restart(s => s.listCharacterShop[13].currentTrophy = 10);
         Assert.Equal(SaveGame.CharacterShop.enumCharacterShopState.bough, Save.listCharacterShop[13].state);
         Assert.Contains(Avatar(13).ButtonAvatar.image.sprite, HudAvatarManager._this.SpriteAvatar);
+        Run("call HudAvatar#13 ChooseAvatar HudAvatar#13", "frames 90");
+        Assert.True(Shop.ButtonBuy.gameObject.activeSelf);
+        Assert.Same(Shop.spritePlay, Shop.ButtonBuy.image.sprite);
+        Run("call HudCharacterManager OnclickButtonBuy");
+        Assert.Equal("Man_14_Skin_1(Clone)", WorldCharacter._this._currentCharacterModel.name);
     }
 
     [Fact]

@@ -43,6 +43,28 @@ namespace UnityEngine.UI
         internal override void OnCloned() { base.OnCloned(); onClick = new ButtonClickedEvent(); }
     }
     public class LayoutElement : MonoBehaviour { public float preferredWidth; }
+    /// <summary>Each frame places the active children side by side, left to right, centred on the group.</summary>
+    public class HorizontalLayoutGroup : MonoBehaviour
+    {
+        static float Width(Transform child)
+        {
+            LayoutElement element = child.GetComponent<LayoutElement>();
+            return element != null ? element.preferredWidth : ((RectTransform)child).sizeDelta.x;
+        }
+        void LateUpdate()
+        {
+            var children = new List<Transform>();
+            foreach (Transform child in transform) if (child.gameObject.activeSelf) children.Add(child);
+            float x = 0;
+            foreach (var child in children) x -= Width(child) / 2;
+            foreach (var child in children)
+            {
+                float w = Width(child);
+                child.localPosition = new Vector3(x + w / 2, child.localPosition.y, child.localPosition.z);
+                x += w;
+            }
+        }
+    }
     public class ScrollRect : MonoBehaviour
     {
         public RectTransform content;
