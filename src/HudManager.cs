@@ -117,32 +117,38 @@ public class HudManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Buys the product from the store, or grants it when restored. Rows 0 and 7 double the coins, row 1 is the
-    /// starter pack, and every row gives its coin value.
+    /// Buys the product from the store, or restores it. Rows 0 and 7 double the coins and row 1 is the starter pack:
+    /// these are kept for good and come back on a restore. A purchase also gives the row's coin value; the other
+    /// rows are coin packs, used up when bought.
     /// </summary>
     public void OnButtonIAPClicked(string productID, bool isRestore)
     {
-        if (!isRestore)
-        {
-            Pine.Unity.IAPPurchasing._this.BuyProduct(productID, (bool success) =>
-            {
-                if (success)
-                    OnButtonIAPClicked(productID, true);
-            });
-            return;
-        }
-        SaveGame.DataSaveDetail dataSave = SaveGame._this.dataSaveDetail;
         GameDesign.FileDesign.SheetIAP sheet = GameDesign.Instance._FileDesign._SheetIAP;
         for (int i = 0; i < sheet.totalData; i++)
         {
             if (sheet._propertyDetail[i].ID != productID)
                 continue;
-            if (i == 0 || i == 7)
-                dataSave.isDoubleCoin = true;
-            else if (i == 1)
-                dataSave.isHasStarterPack = true;
-            dataSave.currentCoin += sheet._propertyDetail[i].value;
+            int row = i;
+            if (isRestore)
+                GrantIAP(row, false);
+            else
+                Pine.Unity.IAPPurchasing._this.BuyProduct(productID, row > 1 && row < 7, (bool success) =>
+                {
+                    if (success)
+                        GrantIAP(row, true);
+                });
         }
+    }
+
+    void GrantIAP(int row, bool paid)
+    {
+        SaveGame.DataSaveDetail dataSave = SaveGame._this.dataSaveDetail;
+        if (row == 0 || row == 7)
+            dataSave.isDoubleCoin = true;
+        else if (row == 1)
+            dataSave.isHasStarterPack = true;
+        if (paid)
+            dataSave.currentCoin += GameDesign.Instance._FileDesign._SheetIAP._propertyDetail[row].value;
         SaveGame._this.DataSave();
         TopHud._this.UpdateCoin();
         HudShopManager._this.OnBuyComplete();
@@ -158,14 +164,12 @@ public class HudManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens numTreasure boxes: from the shop each costs 500 coins and holds a character not yet bought; a gold
-    /// treasure holds the social page's character.
+    /// Opens numTreasure boxes: from the shop each holds a character not yet bought and costs 500 coins, unless it
+    /// finds none; a gold treasure holds the social page's character.
     /// </summary>
     public void OnButtonTreasureStart()
     {
         SaveGame.DataSaveDetail dataSave = SaveGame._this.dataSaveDetail;
-        if (_stateOpenBox == enumStateOpenBox.Open_Shop)
-            dataSave.currentCoin -= 500 * numTreasure;
         int freeCharacter = dataSave.listCharacterShop.Count - 1;
         for (int n = 0; n < numTreasure; n++)
         {
@@ -179,6 +183,8 @@ public class HudManager : MonoBehaviour
             int index = _goldTreasure ? freeCharacter : (locked.Count > 0 ? locked[Random.Range(0, locked.Count)] : -1);
             if (index != -1)
             {
+                if (_stateOpenBox == enumStateOpenBox.Open_Shop)
+                    dataSave.currentCoin -= 500;
                 dataSave.listCharacterShop[index].state = SaveGame.CharacterShop.enumCharacterShopState.bough;
                 dataSave.listCharacterShop[index].ListSkin[0].state = SaveGame.SkinCharacter.enumSkinState.unLock;
                 Debug.Log("Treasure " + GameDesign.Instance._FileDesign._SheetCharacter._propertyDetail[index].name);

@@ -29,10 +29,10 @@ public class QuestHudManager
     }
 
     /// <summary>
-    /// The playing character's progress on this quest type, in percent of the target value.
+    /// The saved progress on this quest type, in percent of the target value.
     /// </summary>
     public static float GetPercentComplete(enumTypeQuest type, int value)
     {
-        return Mathf.Min(100f, MainCharacter._this._questValue[(int)type] * 100f / value);
+        return Mathf.Min(100f, SaveGame._this.dataSaveDetail.questValue[(int)type] * 100f / value);
     }
 }

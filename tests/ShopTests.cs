@@ -38,6 +38,9 @@ public class ShopTests : Play
         Assert.Equal("1,000", Item(Quest(1)).QuestCoin.text);
         Assert.True(Shop.ButtonMustHave.gameObject.activeSelf);
         Assert.True(Shop.ButtonSingleUse.gameObject.activeSelf);
+        Save.questValue[(int)QuestHudManager.enumTypeQuest.survice_01] = 10;
+        Run("call HudShopManager ConfigButton");
+        Assert.Equal("50%", Item(Quest(1)).QuestPercent.text);
 
         Save.isDoubleCoin = Save.isHasStarterPack = Save.isLikeFB = true;
         Save.questState = new[] { SaveGame.enumQuestState.Complete, SaveGame.enumQuestState.Complete, SaveGame.enumQuestState.Complete };
@@ -127,19 +130,27 @@ public class ShopTests : Play
         Run(Click(Treasure));
         Assert.Equal(100, Save.currentCoin);
         Assert.Equal(2, Save.listCharacterShop.Count(c => c.state == SaveGame.CharacterShop.enumCharacterShopState.bough));
+
+        StartWithCoins(600);
+        Save.listCharacterShop.ForEach(c => c.state = SaveGame.CharacterShop.enumCharacterShopState.bough);
+        Run(Click(Treasure));
+        Assert.Equal(600, Save.currentCoin);
     }
 
     [Fact]
-    public void RestoringPurchasesGrantsWhatTheStoreStillHas()
+    public void RestoringPurchasesGivesBackWhatIsKeptForGoodAndPaysNoCoins()
     {
         Start(Click(Restore));
         Assert.False(Save.isDoubleCoin);
 
-        Store.ApprovePurchase("com.example.game.triplecoin");
-        Run(Click(Triple));
-        Save.isDoubleCoin = false;
-        Run(Click(Restore));
-        Assert.True(Save.isDoubleCoin);
+        foreach (var id in new[] { "com.example.game.coins1", "com.example.game.starterpack", "com.example.game.triplecoin" })
+            Store.ApprovePurchase(id);
+        Run(Click(Coins2), Click(Starter), Click(Triple));
+        Assert.Equal(7000, Save.currentCoin);
+        Save.isDoubleCoin = Save.isHasStarterPack = false;
+        Run(Click(Restore), Click(Restore));
+        Assert.True(Save.isDoubleCoin && Save.isHasStarterPack);
+        Assert.Equal(7000, Save.currentCoin);
     }
 
     [Fact]

@@ -20,10 +20,11 @@ namespace UnityEngine.Purchasing
         /// <summary>No store is reached, so no product has store metadata.</summary>
         public static ProductMetadata GetMetadata(string productId) { return null; }
 
-        public static void Purchase(string productId, Action<bool> onResult)
+        /// <summary>A paid product is kept to restore unless it is consumable.</summary>
+        public static void Purchase(string productId, bool consumable, Action<bool> onResult)
         {
             bool paid = _approved.Remove(productId);
-            if (paid) _owned.Add(productId);
+            if (paid && !consumable) _owned.Add(productId);
             Debug.Log("Store purchase " + productId + (paid ? " paid" : " failed"));
             onResult(paid);
         }

@@ -24,9 +24,12 @@ namespace Pine.Unity
             return Store.GetMetadata(productId);
         }
 
-        public void BuyProduct(string productId, Action<bool> onComplete)
+        /// <summary>
+        /// A consumable product is used up when bought, so a restore does not bring it back.
+        /// </summary>
+        public void BuyProduct(string productId, bool consumable, Action<bool> onComplete)
         {
-            Store.Purchase(productId, onComplete);
+            Store.Purchase(productId, consumable, onComplete);
         }
 
         public void RestorePurchases(Action<string[]> onRestored)
