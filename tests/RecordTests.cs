@@ -28,6 +28,10 @@ public class RecordTests : Play
         Assert.False(Dialog.Instance.gameObject.activeSelf);
         Assert.Equal(1, Time.timeScale);
         Assert.Contains("<_showPermissionFaceCame>true</_showPermissionFaceCame>", File.ReadAllText(Path.Combine(DataPath, "SaveGame.xml")));
+
+        Start("call RecordController StartAppearRecord", "frames 40", "call RecordController OnButtonRecord", "frames 40");
+        Assert.False(Dialog.Instance.gameObject.activeSelf);
+        Assert.True(Record._recording && Everyplay.IsRecording);
     }
 
     [Fact]
