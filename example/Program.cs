@@ -8,6 +8,11 @@ public static class Program
         Host.RealTime = true;
         Scene.Build();
         string line;
-        while ((line = Console.ReadLine()) != null && Host.Execute(line)) { }
+        while ((line = Console.ReadLine()) != null)
+        {
+            // Like Unity's console, a command that throws is logged and the game plays on.
+            try { if (!Host.Execute(line)) break; }
+            catch (Exception e) { Console.WriteLine((e.InnerException ?? e).GetType().Name + ": " + (e.InnerException ?? e).Message); }
+        }
     }
 }

@@ -141,8 +141,7 @@ public class HudAvatarManager : MonoBehaviour
 	{
 		for (int i = 0; i < listAvatar.Count; i++)
 		{
-			// indexChar is compared with the row position, not avatarIndex.
-			if (indexChar == i)
+			if (indexChar == listAvatar[i].avatarIndex)
 			{
 				listAvatar[i].ButtonRect.localScale = new Vector3(1f, 1f, 1f);
 				// The selected button is full size and 60 wide. The others are scaled by 0.75 and

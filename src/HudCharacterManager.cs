@@ -230,7 +230,7 @@ public class HudCharacterManager : MonoBehaviour
         {
             lastPage = HorizontalScrollSnap._currentPage;
             ChangeTitle(HorizontalScrollSnap._currentPage, SaveGame._this.GetCharacterSkinShopChoosingIndex(listCharacter[HorizontalScrollSnap._currentPage].indexChar));
-            HudAvatarManager._this.AvatarConfig(HorizontalScrollSnap._currentPage);
+            HudAvatarManager._this.AvatarConfig(GetIndexCharFormScreen(HorizontalScrollSnap._currentPage));
 
         }
 

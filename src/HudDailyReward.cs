@@ -131,6 +131,7 @@ public class HudDailyReward : MonoBehaviour {
             if (SaveGame._this.dataSaveDetail.dailyQuest.CurrentIndex == i)
             {
                 ListDaily[i].Box.gameObject.SetActive(true);
+                ListDaily[i].IconReward.color = ListDaily[i].TextDay.color = Color.white;
                 ListDaily[i].TextDay.gameObject.SetActive(false);
                 ListDaily[i].TodayDay.gameObject.SetActive(true);
                 // Day five keeps its own countdown even when Complete, since there is no following

@@ -109,7 +109,7 @@ public class HudSkinManager : MonoBehaviour
                {
                   listSkin[i].Avatar.sprite = HudAvatarManager._this.SetSpriteAvatar(indexChar, 
                   i, HudAvatarManager._this.SpriteAvatarGray);
-                  listSkin[i].Trock.color = Color.white;
+                  listSkin[i].Trock.color = Color.black;
                }
                else
                {

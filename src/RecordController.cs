@@ -220,20 +220,23 @@ public class RecordController : MonoBehaviour
 			if (_hasButton)
 			{
 				// The button fades out, then turns opaque white with the live camera and large
-				// size; the parallel fade back to 1 runs at the same time on the same CanvasGroup.
+				// size, and fades back in.
 				_btRecord.GetComponent<CanvasGroup>().DOFade(0f, 0.5f).OnComplete(() =>
 				{
 					Color c = Color.white;
 					_btRecord.image.color = c;
 					WebcameController.Instance.StartWebcam();
 					ChangeSizeButton(true);
+					_btRecord.GetComponent<CanvasGroup>().DOFade(1f, 0.5f);
 				});
 			}
-
-			_btRecord.GetComponent<CanvasGroup>().DOFade(1f, 0.5f).OnComplete(() =>
+			else
 			{
-				_hasButton = false;
-			});
+				_btRecord.GetComponent<CanvasGroup>().DOFade(1f, 0.5f).OnComplete(() =>
+				{
+					_hasButton = false;
+				});
+			}
 			// This is cleared immediately so later calls skip the camera swap even before the fade
 			// finishes.
 			_hasButton = false;
@@ -330,12 +333,12 @@ public class RecordController : MonoBehaviour
 				UnityEngine.Debug.Log("<==##==> Gant permission:");
 				if (!faceCamPermissionGranted)
 				{
-					Everyplay.FaceCamRequestRecordingPermission();
 					startFaceCamWhenPermissionGranted = true;
+					Everyplay.FaceCamRequestRecordingPermission();
 				}
-				// This waits for the CheckForRecordingPermission callback; if it never reports
-				// granted, the coroutine stays here and the dialog never closes.
-				while (!faceCamPermissionGranted)
+				// This waits for the CheckForRecordingPermission callback, which clears the flag
+				// whether the face cam was granted or denied.
+				while (startFaceCamWhenPermissionGranted)
 				{
 					// Realtime waiting is used because the time scale may still be 0 from the
 					// dialog.

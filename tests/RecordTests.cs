@@ -35,7 +35,7 @@ public class RecordTests : Play
     }
 
     [Fact]
-    public void ADenyingDeviceResumesTheGameAndClosesTheDialog()
+    public void ADenyingDeviceOrFaceCamResumesTheGameAndClosesTheDialog()
     {
         UniAndroidPermission.deviceDenies = true;
         try
@@ -45,10 +45,16 @@ public class RecordTests : Play
             Assert.False(Dialog.Instance.gameObject.activeSelf);
             Assert.False(Save._showPermissionFaceCame);
             Assert.False(UniAndroidPermission.IsPermitted(AndroidPermission.CAMERA));
+
+            UniAndroidPermission.deviceDenies = false;
+            Everyplay.faceCamDenies = true;
+            Start("call RecordController OnButtonRecord", "call Dialog OnButtonGoOn", "frames 3");
+            Assert.Equal(1, Time.timeScale);
+            Assert.False(Dialog.Instance.gameObject.activeSelf);
         }
         finally
         {
-            UniAndroidPermission.deviceDenies = false;
+            UniAndroidPermission.deviceDenies = Everyplay.faceCamDenies = false;
         }
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for the Everyplay recording service (not its code): no video is captured. A recording is the span of
-// frames between StartRecording and StopRecording; the face cam's permission is granted when asked.
+// frames between StartRecording and StopRecording; the face cam's permission is granted when asked, unless a
+// test sets faceCamDenies.
 using System;
 using System.Collections;
 using System.IO;
@@ -11,6 +12,7 @@ public static class Everyplay
     public static event FaceCamPermissionDelegate FaceCamRecordingPermission;
 
     static bool _faceCamPermission;
+    public static bool faceCamDenies;
     public static bool IsRecording { get; private set; }
     public static bool FaceCamPreviewVisible { get; private set; }
     static int _startFrame, _stopFrame;
@@ -21,8 +23,8 @@ public static class Everyplay
     public static bool FaceCamIsRecordingPermissionGranted() { return _faceCamPermission; }
     public static void FaceCamRequestRecordingPermission()
     {
-        _faceCamPermission = true;
-        if (FaceCamRecordingPermission != null) FaceCamRecordingPermission(true);
+        _faceCamPermission = !faceCamDenies;
+        if (FaceCamRecordingPermission != null) FaceCamRecordingPermission(_faceCamPermission);
     }
 
     public static void StartRecording() { IsRecording = true; _startFrame = _stopFrame = Time.frameCount; Debug.Log("Everyplay recording"); }
