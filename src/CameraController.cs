@@ -25,8 +25,8 @@ public class CameraController : MonoBehaviour
 
     #region Internal
     float _scrollValue;
-    float _offsetDragY;
-    float _touchDragY;
+    float _offsetDragX;
+    float _touchDragX;
     TouchState _touchState;
     DirectionScroll _directionScroll;
 
@@ -75,10 +75,8 @@ public class CameraController : MonoBehaviour
             {
                 _touchState = TouchState.TOUCH_DRAG;
                 _directionScroll = DirectionScroll.SCROLL_NONE;
-                _offsetDragY = 0;
-                // Only the horizontal mouse coordinate is tracked despite the Y in the field
-                // names.
-                _touchDragY = Input.mousePosition.x;
+                _offsetDragX = 0;
+                _touchDragX = Input.mousePosition.x;
                 // State 0 lets UpdateScroll run again while the finger is down.
                 _scrollBar.SetState(0);
             }
@@ -96,7 +94,7 @@ public class CameraController : MonoBehaviour
                 _scrollBar.ClearTouchScroll();
                 // A release counts as a tap only if the last frame moved 5 pixels or less and the
                 // drag never picked a direction; any earlier drag movement cancels the tap.
-                if (Mathf.Abs(_offsetDragY) <= 5 && _directionScroll == DirectionScroll.SCROLL_NONE)
+                if (Mathf.Abs(_offsetDragX) <= 5 && _directionScroll == DirectionScroll.SCROLL_NONE)
                 {
                     RaycastHit hit = new RaycastHit();
                     bool hit_succeeded = Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit);
@@ -136,18 +134,18 @@ public class CameraController : MonoBehaviour
         {
             // Per-frame delta, not distance from the press point: a drag of 40 px over four frames
             // gives four offsets of about 10.
-            _offsetDragY = Input.mousePosition.x - _touchDragY;
-            _touchDragY = Input.mousePosition.x;
-            _scrollBar.AddOffset(_offsetDragY);
+            _offsetDragX = Input.mousePosition.x - _touchDragX;
+            _touchDragX = Input.mousePosition.x;
+            _scrollBar.AddOffset(_offsetDragX);
             _scrollBar.ValidateRangeExt();
             // While dragging the camera follows the finger exactly; easing applies only after
             // release.
             _scrollBar.ForceToTarget();
             _scrollBar.SetState(1);
 
-            if (_offsetDragY < 0)
+            if (_offsetDragX < 0)
                 _directionScroll = DirectionScroll.SCROLL_LEFT;
-            else if (_offsetDragY > 0)
+            else if (_offsetDragX > 0)
                 _directionScroll = DirectionScroll.SCROLL_RIGHT;
         }
         // textDebug must be assigned or this throws every frame.
