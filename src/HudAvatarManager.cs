@@ -35,49 +35,49 @@ public class HudAvatarManager : MonoBehaviour
 		SpriteAvatar = Resources.LoadAll<Sprite>("SceneGameplay/Ui/texture_packer/avatar");
 		SpriteAvatarGray = Resources.LoadAll<Sprite>("SceneGameplay/Ui/texture_packer/avatarGray");
 		listAvatar = new List<HudAvatar>();
-		int num = 0;
-		// Each pass of the outer loop places one button. Pass num finds the shop entry whose
-		// sort_index equals num, so a button's position in listAvatar equals its sort_index.
-		while (num < SaveGame._this.dataSaveDetail.listCharacterShop.Count)
+		int indexCharacterSort = 0;
+		// Each pass of the outer loop places one button. Pass indexCharacterSort finds the shop
+		// entry with that sort_index, so a button's position in listAvatar equals its sort_index.
+		while (indexCharacterSort < SaveGame._this.dataSaveDetail.listCharacterShop.Count)
 		{
 			for (int i = 0; i < SaveGame._this.dataSaveDetail.listCharacterShop.Count; i++)
 			{
-				if (num != GameDesign.Instance._FileDesign._SheetCharacter._propertyDetail[i].sort_index)
+				if (indexCharacterSort != GameDesign.Instance._FileDesign._SheetCharacter._propertyDetail[i].sort_index)
 				{
 					continue;
 				}
-				HudAvatar hudAvatar = Object.Instantiate(Avatar);
-				hudAvatar.transform.SetParent(base.transform, worldPositionStays: false);
+				HudAvatar hudAvatar = Instantiate(Avatar);
+				hudAvatar.transform.SetParent(transform, false);
 				listAvatar.Add(hudAvatar);
-				// Exactly one button is added per pass, so listAvatar[num] is the button just
-				// created.
-				listAvatar[num].avatarIndex = i;
-				listAvatar[num].status.gameObject.SetActive(value: false);
-				if (SaveGame._this.dataSaveDetail.listCharacterShop[i].status != 0)
+				// Exactly one button is added per pass, so listAvatar[indexCharacterSort] is the
+				// button just created.
+				listAvatar[indexCharacterSort].avatarIndex = i;
+				listAvatar[indexCharacterSort].status.gameObject.SetActive(false);
+				if (SaveGame._this.dataSaveDetail.listCharacterShop[i].status != SaveGame.CharacterShop.enumCharacterStatus.c_None)
 				{
-					listAvatar[num].status.gameObject.SetActive(value: true);
+					listAvatar[indexCharacterSort].status.gameObject.SetActive(true);
 					switch (SaveGame._this.dataSaveDetail.listCharacterShop[i].status)
 					{
 					case SaveGame.CharacterShop.enumCharacterStatus.c_New:
-						listAvatar[num].status.sprite = _new;
+						listAvatar[indexCharacterSort].status.sprite = _new;
 						break;
 					case SaveGame.CharacterShop.enumCharacterStatus.c_Free:
-						listAvatar[num].status.sprite = _free;
+						listAvatar[indexCharacterSort].status.sprite = _free;
 						break;
 					case SaveGame.CharacterShop.enumCharacterStatus.c_Limited:
-						listAvatar[num].status.sprite = _limit;
+						listAvatar[indexCharacterSort].status.sprite = _limit;
 						break;
 					}
 				}
 				if (SaveGame._this.dataSaveDetail.listCharacterShop[i].state == SaveGame.CharacterShop.enumCharacterShopState.notYetBuy)
 				{
-					listAvatar[num].ButtonAvatar.image.sprite = SetSpriteAvatar(i, SaveGame._this.GetCharacterSkinShopChoosingIndex(i), SpriteAvatarGray);
+					listAvatar[indexCharacterSort].ButtonAvatar.image.sprite = SetSpriteAvatar(i, SaveGame._this.GetCharacterSkinShopChoosingIndex(i), SpriteAvatarGray);
 				}
 				else
 				{
-					listAvatar[num].ButtonAvatar.image.sprite = SetSpriteAvatar(i, SaveGame._this.GetCharacterSkinShopChoosingIndex(i), SpriteAvatar);
+					listAvatar[indexCharacterSort].ButtonAvatar.image.sprite = SetSpriteAvatar(i, SaveGame._this.GetCharacterSkinShopChoosingIndex(i), SpriteAvatar);
 				}
-				num++;
+				indexCharacterSort++;
 				// Stops scanning once the match for this sort_index is placed, so the next pass
 				// searches again from the first entry.
 				break;
@@ -92,12 +92,12 @@ public class HudAvatarManager : MonoBehaviour
 	{
 		for (int i = 0; i < SaveGame._this.dataSaveDetail.listCharacterShop.Count; i++)
 		{
-			listAvatar[i].status.gameObject.SetActive(value: false);
+			listAvatar[i].status.gameObject.SetActive(false);
 			// listAvatar is in display order, so each button reaches its shop entry through
 			// avatarIndex rather than i.
-			if (SaveGame._this.dataSaveDetail.listCharacterShop[listAvatar[i].avatarIndex].status != 0)
+			if (SaveGame._this.dataSaveDetail.listCharacterShop[listAvatar[i].avatarIndex].status != SaveGame.CharacterShop.enumCharacterStatus.c_None)
 			{
-				listAvatar[i].status.gameObject.SetActive(value: true);
+				listAvatar[i].status.gameObject.SetActive(true);
 				switch (SaveGame._this.dataSaveDetail.listCharacterShop[listAvatar[i].avatarIndex].status)
 				{
 				case SaveGame.CharacterShop.enumCharacterStatus.c_New:
