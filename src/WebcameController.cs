@@ -53,10 +53,10 @@ public class WebcameController : MonoBehaviour
 		}
 		// Flipping the Y scale cancels a vertically mirrored feed, and the negative rotation angle
 		// counteracts the sensor's rotation, so the preview shows upright every frame.
-		float num = _webcamTexture.videoVerticallyMirrored ? -1 : 1;
-		RecordController.Instance._faceCame.rectTransform.localScale = new Vector3(1f, num, 1f);
-		int num2 = -_webcamTexture.videoRotationAngle;
-		RecordController.Instance._faceCame.rectTransform.eulerAngles = new Vector3(0f, 0f, num2);
+		float scaleY = _webcamTexture.videoVerticallyMirrored ? -1 : 1;
+		RecordController.Instance._faceCame.rectTransform.localScale = new Vector3(1f, scaleY, 1f);
+		int rotationAngle = -_webcamTexture.videoRotationAngle;
+		RecordController.Instance._faceCame.rectTransform.eulerAngles = new Vector3(0f, 0f, rotationAngle);
 	}
 	public void StopWebcam()
 	{

@@ -31,8 +31,8 @@ namespace Pine.Unity
 
         void Initialize()
         {
-            string adUnitILD = "YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID";
-            this._Interstitial = new InterstitialAd(adUnitILD);
+            string adUnitId = "YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID";
+            this._Interstitial = new InterstitialAd(adUnitId);
             this._Interstitial.OnAdLoaded += this.HandleOnAdLoaded;
             this._Interstitial.OnAdFailedToLoad += this.HandleOnAdFailedToLoad;
             this._Interstitial.OnAdClosed += this.HandleOnAdClosed;
