@@ -75,7 +75,6 @@ public class RecordController : MonoBehaviour
 				SaveGame._this.dataSaveDetail._numDontReplay = 0;
 			}
 		}
-		Vector2 s = _btRecord.GetComponent<RectTransform>().sizeDelta;
 		// _numDontReplay is set to 5 while recording and counts down by one per non-recording
 		// call, floored at 0, so the scale runs from 1.0 (230 px) down to 0.4 (92 px); for
 		// example, 3 gives 0.4 + 0.6 * 0.6 = 0.76, about 175 px.
@@ -86,8 +85,7 @@ public class RecordController : MonoBehaviour
 			// it once the camera preview replaces the icon.
 			sizeX = 1.2f;
 		}
-		s = new Vector2(230 * sizeX, 230 * sizeX);
-		_btRecord.GetComponent<RectTransform>().sizeDelta = s;
+		_btRecord.GetComponent<RectTransform>().sizeDelta = new Vector2(230 * sizeX, 230 * sizeX);
 		// The rotation and scale reset undoes the flip and rotation that UpdateWebcame applies
 		// while recording, so the icon shows upright again.
 		_faceCame.rectTransform.localEulerAngles = new Vector3(0f, 0f, 0f);
@@ -131,11 +129,11 @@ public class RecordController : MonoBehaviour
 		_rectRecord.GetComponent<CanvasGroup>().alpha = 0f;
 
 		Vector2 v = _rectRecord.anchoredPosition;
-		int num = 0;
+		int targetX = 0;
 		if (DeviceSpecific.IphoneX())
 		{
 			v.y = 20;
-			num = 50;
+			targetX = 50;
 		}
 		// The panel starts off-screen at x -300 and slides to 0, or to 50 on iPhone X layouts.
 		v.x = -300;
@@ -144,7 +142,7 @@ public class RecordController : MonoBehaviour
 		_rectRecord.GetComponent<CanvasGroup>().DOFade(1f, 0.5f).SetEase(Ease.OutBack);
 		// Interaction is enabled only after the slide-in finishes, so taps during the animation
 		// are ignored.
-		_rectRecord.DOAnchorPosX(num, 0.5f).SetEase(Ease.OutBack).OnComplete(() =>
+		_rectRecord.DOAnchorPosX(targetX, 0.5f).SetEase(Ease.OutBack).OnComplete(() =>
 		 {
 			 _rectRecord.GetComponent<CanvasGroup>().interactable = true;
 			 _btRecord.interactable = true;
