@@ -36,7 +36,7 @@ public class HudDailyReward : MonoBehaviour {
         StartCoroutine(StartBoxUp());
 
         // Close Dailybonus
-        if (SaveGame._this.dataSaveDetail.dailyBonus.stateBonus != 0
+        if (SaveGame._this.dataSaveDetail.dailyBonus.stateBonus != SaveGame.DailyBonus.enumStateBonus.Bonus_None
             && SaveGame._this.dataSaveDetail.dailyBonus.stateBonus != SaveGame.DailyBonus.enumStateBonus.Bonus_Complete
             && HudDailyBonus._this.ButtonDailyBonus.gameObject.activeSelf)
         {
@@ -298,8 +298,8 @@ public class HudDailyReward : MonoBehaviour {
         while (true)
         {
             yield return new WaitForSecondsRealtime(1);
-            TimeSpan detaltiem = new TimeSpan(0, 0, 1);
-            _timeCount -= detaltiem;
+            TimeSpan oneSecond = new TimeSpan(0, 0, 1);
+            _timeCount -= oneSecond;
 
             if (SaveGame._this.dataSaveDetail.dailyQuest.QuestState != SaveGame.enumQuestState.Complete || index == 4)
             {
