@@ -281,7 +281,6 @@ public class HudCharacterManager : MonoBehaviour
 
             //#2
             Color color;
-            color = new Color();
             percentScale = 0.7f + 0.3f * ((widthObject - difference) / widthObject);
             if(index == HorizontalScrollSnap._currentPage)
             {
@@ -308,8 +307,8 @@ public class HudCharacterManager : MonoBehaviour
         float x = HorizontalScrollSnap._scroll_rect.horizontalNormalizedPosition;
         Vector3 position = new Vector3 ((Screen.width/2f), HudAvatarManager._this.contentPanel.position.y, HudAvatarManager._this.contentPanel.position.z);
         float wList = HudAvatarManager._this.GetWList();
-        Vector3 withList = new Vector3 ((x * wList) - (wList/2), 0, 0);
-        HudAvatarManager._this.contentPanel.position = position - withList;
+        Vector3 offsetList = new Vector3 ((x * wList) - (wList/2), 0, 0);
+        HudAvatarManager._this.contentPanel.position = position - offsetList;
     }
 
     float GetWorldCornersX(RectTransform obj)
@@ -360,7 +359,7 @@ public class HudCharacterManager : MonoBehaviour
 		HorizontalScrollSnap.StartScreenChange();
 
 		if (HudSkinManager._this != null) {
-			HudSkinManager._this.SpamSkin (listCharacter[HorizontalScrollSnap.StartingScreen].indexChar, true);
+			HudSkinManager._this.SpawnSkin (listCharacter[HorizontalScrollSnap.StartingScreen].indexChar, true);
 		}
 	}
 
@@ -437,12 +436,12 @@ public class HudCharacterManager : MonoBehaviour
 		// Trophy icons are indexed by design character index, so the sheet needs at least as many
 		// sprites as characters.
 		Sprite[] sprites = Resources.LoadAll<Sprite> ("SceneGameplay/Ui/texture_packer/TrophyHud");
-		GameDesign.FileDesign.SheetCharacter.PropertyDetail child = GameDesign.Instance._FileDesign._SheetCharacter._propertyDetail [listCharacter[indexScreen].indexChar];
+		GameDesign.FileDesign.SheetCharacter.PropertyDetail detail = GameDesign.Instance._FileDesign._SheetCharacter._propertyDetail [listCharacter[indexScreen].indexChar];
 
-		Name.text = child.name;
+		Name.text = detail.name;
         SetRelicInfo(listCharacter[indexScreen].indexChar);
-		coinBuy = child.coinBuy;
-		trophyBuy = child.trophyBuy;
+		coinBuy = detail.coinBuy;
+		trophyBuy = detail.trophyBuy;
 		
 		listCharacter[indexScreen].characterBody.sprite = listCharacter[indexScreen].ListSkin [skin];
 		listCharacter[indexScreen].characterBody.SetNativeSize();
@@ -454,30 +453,30 @@ public class HudCharacterManager : MonoBehaviour
 			HudAvatarManager._this.listAvatar[indexScreen].ButtonAvatar.image.sprite = HudAvatarManager._this.SetSpriteAvatar (listCharacter[indexScreen].indexChar, skin, HudAvatarManager._this.SpriteAvatar);
 		}
 
-		HudSkinManager._this.SpamSkin (listCharacter[indexScreen].indexChar, true);
+		HudSkinManager._this.SpawnSkin (listCharacter[indexScreen].indexChar, true);
 
 		// Skin 0 and any skin above 5 keep the character's base prices; skins 1 to 5 override
 		// them.
 		switch (skin) {
 		case 1:
-			coinBuy = child.skin01_coinBuy;
-			trophyBuy = child.skin01_trophyBuy;
+			coinBuy = detail.skin01_coinBuy;
+			trophyBuy = detail.skin01_trophyBuy;
 			break;
 		case 2:
-			coinBuy = child.skin02_coinBuy;
-			trophyBuy = child.skin02_trophyBuy;
+			coinBuy = detail.skin02_coinBuy;
+			trophyBuy = detail.skin02_trophyBuy;
 			break;
 		case 3:
-			coinBuy = child.skin03_coinBuy;
-			trophyBuy = child.skin03_trophyBuy;
+			coinBuy = detail.skin03_coinBuy;
+			trophyBuy = detail.skin03_trophyBuy;
 			break;
 		case 4:
-			coinBuy = child.skin04_coinBuy;
-			trophyBuy = child.skin04_trophyBuy;
+			coinBuy = detail.skin04_coinBuy;
+			trophyBuy = detail.skin04_trophyBuy;
 			break;
 		case 5:
-			coinBuy = child.skin05_coinBuy;
-			trophyBuy = child.skin05_trophyBuy;
+			coinBuy = detail.skin05_coinBuy;
+			trophyBuy = detail.skin05_trophyBuy;
 			break;
 		}
 		BuyValue.text = coinBuy.ToString("n0");
@@ -504,8 +503,8 @@ public class HudCharacterManager : MonoBehaviour
 		{
 			if (SaveGame._this.dataSaveDetail.listCharacterShop [i].state == SaveGame.CharacterShop.enumCharacterShopState.notYetBuy) 
 			{
-				GameDesign.FileDesign.SheetCharacter.PropertyDetail w = GameDesign.Instance._FileDesign._SheetCharacter._propertyDetail [i];
-				if (w.coinBuy < 0 && SaveGame._this.dataSaveDetail.listCharacterShop [i].currentTrophy >= w.trophyBuy) {
+				GameDesign.FileDesign.SheetCharacter.PropertyDetail characterDetail = GameDesign.Instance._FileDesign._SheetCharacter._propertyDetail [i];
+				if (characterDetail.coinBuy < 0 && SaveGame._this.dataSaveDetail.listCharacterShop [i].currentTrophy >= characterDetail.trophyBuy) {
 					SaveGame._this.dataSaveDetail.listCharacterShop [i].state = SaveGame.CharacterShop.enumCharacterShopState.bough;
 					SaveGame._this.dataSaveDetail.listCharacterShop [i].ListSkin [0].state = SaveGame.SkinCharacter.enumSkinState.unLock;
 					needSave = true;
@@ -579,7 +578,7 @@ public class HudCharacterManager : MonoBehaviour
 		if (SaveGame._this.dataSaveDetail.listCharacterShop [listCharacter [indexScreen].indexChar].state == SaveGame.CharacterShop.enumCharacterShopState.notYetBuy && skin != 0) 
 		{
 			PanelUnlock.SetActive (true);
-			NameUnlock.text = child.name;
+			NameUnlock.text = detail.name;
 			CoinBuy.SetActive (false);
 			ButtonBuy.gameObject.SetActive (false);
 		} 
@@ -600,11 +599,11 @@ public class HudCharacterManager : MonoBehaviour
 			InfoPanel.gameObject.SetActive (true);
 			text2.gameObject.SetActive (false);
 		
-			if (child.shop_type == 0) 
+			if (detail.shop_type == 0) 
 			{
 				text2.gameObject.SetActive (true);
 				text3.text = " Characters Shop";
-			} else if (child.shop_type == 1) 
+			} else if (detail.shop_type == 1) 
 			{
 				text3.text = "Characters Shop Only!";
 			}

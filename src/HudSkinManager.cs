@@ -53,7 +53,7 @@ public class HudSkinManager : MonoBehaviour
    /// Rebuilds the picker for one character. The old entries are destroyed first so that list
    /// positions keep matching skin indexes.
    /// </summary>
-   public void SpamSkin(int indexChar, bool forenow)
+   public void SpawnSkin(int indexChar, bool setGroupActive)
    {
       currentChar = indexChar;
       if (listSkin == null)
@@ -72,11 +72,11 @@ public class HudSkinManager : MonoBehaviour
 
       }
 
-      // A character with one skin or none gets no picker. When forenow is false, the group's
+      // A character with one skin or none gets no picker. When setGroupActive is false, the group's
       // visibility is left as it was.
       if (SaveGame._this.dataSaveDetail.listCharacterShop[indexChar].ListSkin.Count > 1)
          {
-            if (forenow)
+            if (setGroupActive)
             {
                SkinGroup.gameObject.SetActive(true);
             }
@@ -122,7 +122,7 @@ public class HudSkinManager : MonoBehaviour
          }
          else
          {
-            if (forenow)
+            if (setGroupActive)
             {
                SkinGroup.gameObject.SetActive(false);
             }
